@@ -7,6 +7,8 @@ internal static class ApplicationConfiguration
         System.Windows.Forms.Application.EnableVisualStyles();
         // Must run before the first window is created, or this throws.
         System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+#if NETCOREAPP
         System.Windows.Forms.Application.SetHighDpiMode(System.Windows.Forms.HighDpiMode.SystemAware);
+#endif
     }
 }
